@@ -22,6 +22,7 @@ namespace UnityEngine
 
         public static double time { get; private set; }
         public static int loadedLevel { get; private set; }
+        internal static string loadedScene { get { return scenes[loadedLevel].Key; } }
 
         /// <summary>An Invoke, an InvokeRepeating (rate of 0 or more) or a coroutine.</summary>
         internal class Timer

@@ -18,10 +18,11 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex;
+        public string name;
     }
 
     public static class SceneManager
     {
-        public static Scene GetActiveScene() { return new Scene { buildIndex = Engine.loadedLevel }; }
+        public static Scene GetActiveScene() { return new Scene { buildIndex = Engine.loadedLevel, name = Engine.loadedScene }; }
     }
 }
