@@ -184,19 +184,21 @@ public class GUImanager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Writes the "Sound" key and swaps which toggle is visible. Audio_Controller gates playback on
-    /// "Music" instead.
+    /// Writes the "Music" key that Audio_Controller gates playback on, swaps which toggle is visible
+    /// and starts or stops the music at once.
     /// </summary>
     public void BtnSoundON() {
-        PlayerPrefs.SetInt("Sound", 1);
+        PlayerPrefs.SetInt("Music", 1);
         btnSoundOff.SetActive(true);
         btnSoundOn.SetActive(false);
+        Audio_Controller.Instance.BGmusic("bg");
     }
 
     public void BtnSoundOFF() {
-        PlayerPrefs.SetInt("Sound", 0);
+        PlayerPrefs.SetInt("Music", 0);
         btnSoundOff.SetActive(false);
         btnSoundOn.SetActive(true);
+        Audio_Controller.Instance.BGmusic("bg");
     }
 
     /// <summary>

@@ -405,6 +405,7 @@ public class GamePlay : MonoBehaviour
             GameObject.Find("txtRoundGO").GetComponent<Text>().text = "" + PlayerPrefs.GetInt("RoundNo");
             GameObject.Find("txtScoreGO").GetComponent<Text>().text = "" + score;
             GameObject.Find("txtHighScoreGO").GetComponent<Text>().text = "" + PlayerPrefs.GetInt("BestScore");
+            coin = PlayerPrefs.GetInt("Coins");
             GameObject.Find("txtCoinGO").GetComponent<Text>().text = "" + coin;
 
         }
