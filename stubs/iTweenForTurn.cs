@@ -6,7 +6,8 @@ using UnityEngine;
 
 public class iTweenForTurn : MonoBehaviour
 {
-    float duration, elapsed;
+    float duration;
+    double start;
     Action<float> apply;
 
     public static Hashtable Hash(params object[] args)
@@ -57,13 +58,14 @@ public class iTweenForTurn : MonoBehaviour
         }
         iTweenForTurn tween = target.AddComponent<iTweenForTurn>();
         tween.duration = time;
+        tween.start = Engine.time;
         tween.apply = apply;
     }
 
     void Update()
     {
-        elapsed += Engine.frameTime;
-        apply(Math.Min(1f, elapsed / duration));
+        double elapsed = Engine.time - start + 1e-4;
+        apply((float)Math.Min(1.0, elapsed / duration));
         if (elapsed >= duration) Destroy(this);
     }
 }
