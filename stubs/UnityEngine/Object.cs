@@ -87,8 +87,6 @@ namespace UnityEngine
 
         internal override bool alive { get { return !destroyed && gameObject.alive; } }
 
-        public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-
         internal Component CopyTo(GameObject owner)
         {
             Component copy = (Component)MemberwiseClone();

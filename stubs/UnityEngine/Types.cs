@@ -181,7 +181,7 @@ namespace UnityEngine
     public class AudioClip : Object { public AudioClip(string name) : base(name) { } }
     public class Sprite : Object { public Sprite(string name) : base(name) { } }
     public class Texture : Object { public Texture(string name) : base(name) { } }
-    public class GUISkin : Object { public GUISkin(string name) : base(name) { } }
+    public class GUISkin : Object { }
 
     public class Material : Object
     {
