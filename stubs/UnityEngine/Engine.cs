@@ -105,8 +105,8 @@ namespace UnityEngine
 
         static void Send(string message, Func<MonoBehaviour, bool> take)
         {
-            foreach (MonoBehaviour b in objects.ToList().SelectMany(o => o.components.ToList()).OfType<MonoBehaviour>().ToList())
-                if (b.alive && b.gameObject.activeInHierarchy && take(b)) Call(b, message);
+            foreach (MonoBehaviour b in objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList())
+                if (b.gameObject.activeInHierarchy && take(b)) Call(b, message);
         }
 
         /// <summary>Removes the destroyed objects and their children, after their OnDestroy.</summary>

@@ -55,7 +55,7 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            return Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy && o.alive);
+            return Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
         }
 
         public T GetComponent<T>() where T : Component { return components.OfType<T>().FirstOrDefault(); }
