@@ -376,6 +376,10 @@ public class GamePlay : MonoBehaviour
         ScoreHandler();
         if (score >= targetScore)
         {
+            if (score > PlayerPrefs.GetInt("BestScore"))
+            {
+                PlayerPrefs.SetInt("BestScore", score);
+            }
             // Clearing round 7 ends the run and returns to the menu without the clear panel.
             if (PlayerPrefs.GetInt("RoundNo") == 7)
             {
@@ -385,10 +389,6 @@ public class GamePlay : MonoBehaviour
 
             cnvsClearGO.SetActive(true);
             cnvsRetryGO.SetActive(false);
-            if (score > PlayerPrefs.GetInt("BestScore"))
-            {
-                PlayerPrefs.SetInt("BestScore", score);
-            }
 
             GameObject.Find("txtRoundGO").GetComponent<Text>().text = "" + PlayerPrefs.GetInt("RoundNo");
             GameObject.Find("txtScoreGO").GetComponent<Text>().text = "" + score;

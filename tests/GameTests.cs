@@ -305,9 +305,10 @@ public class GameTests
         Assert.Equal(40, PlayerPrefs.GetInt("BestScore"));
 
         Round(7, 10);
-        Baskets(10);
+        Baskets(20);
         RunOut();
         Assert.Equal("Main", Scene());
+        Assert.Equal(50, PlayerPrefs.GetInt("BestScore"));
     }
 
     [Fact]
