@@ -292,12 +292,12 @@ public class GamePlay : MonoBehaviour
 
     /// <summary>
     /// Lasts 5 seconds; the bar tweens from 100 to 0 over the same 5 seconds so it empties as the
-    /// effect ends. A second pickup during the effect schedules another Stop2X, and the earlier one
-    /// ends it early.
+    /// effect ends. A second pickup during the effect starts the 5 seconds again.
     /// </summary>
     public void Start2X()
     {
         is2X = true;
+        CancelInvoke("Stop2X");
         Invoke("Stop2X", 5f);
         progressBar.SetActive(true);
         iTweenForTurn.ValueTo(gameObject, iTweenForTurn.Hash("from", 100, "to", 0, "time", 5, "onUpdate", "UpdateSprite"));

@@ -84,6 +84,7 @@ public class MoveRing : MonoBehaviour
     public void StopRing(bool ismove)
     {
         isMove = ismove;
+        CancelInvoke("StartRing");
         Invoke("StartRing", 5f);
         progressBar.SetActive(true);
         iTweenForTurn.ValueTo(gameObject, iTweenForTurn.Hash("from", 100, "to", 0, "time", 5, "onUpdate", "UpdateSprite"));
