@@ -417,7 +417,7 @@ public class GamePlay : MonoBehaviour
     void Update()
     {
         // Fires the cheer once, the moment the target is reached, rather than every frame.
-        if(targetScore<=score&&!istargetcomplete)
+        if(isGamePlay&&targetScore<=score&&!istargetcomplete)
         {
             istargetcomplete = true;
             WinParticale.Play();
