@@ -81,7 +81,7 @@ public class SwipeControll : MonoBehaviour
             }
             if (Input.GetMouseButton(0) && !isSwipe)
             {
-                Ray ray = (Camera.main as Camera).ScreenPointToRay(Input.mousePosition);
+                Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 RaycastHit hit;
                 if (Physics.Raycast(ray, out hit))
                 {
