@@ -195,37 +195,35 @@ public class GamePlay : MonoBehaviour
     {
         btnPowerUps.SetActive(false);
         
-        GameObject objRoundPowerup1=null;
-        GameObject objRoundPowerup2=null;
         switch (PlayerPrefs.GetInt("RoundNo"))
         {
             case 1:
-                objRoundPowerup1 = Instantiate(objPowerUps[0], new Vector3(-0.45f, objPowerUps[0].transform.localPosition.y, -0.5f), Quaternion.identity) as GameObject;
-                objRoundPowerup2 = Instantiate(objPowerUps[1], new Vector3(0.45f, objPowerUps[1].transform.localPosition.y, -0.5f), Quaternion.identity) as GameObject;
+                Instantiate(objPowerUps[0], new Vector3(-0.45f, objPowerUps[0].transform.localPosition.y, -0.5f), Quaternion.identity);
+                Instantiate(objPowerUps[1], new Vector3(0.45f, objPowerUps[1].transform.localPosition.y, -0.5f), Quaternion.identity);
                 break;
             case 2:
-                objRoundPowerup1 = Instantiate(objPowerUps[0], new Vector3(-0.45f, objPowerUps[0].transform.localPosition.y, -0.5f), Quaternion.identity) as GameObject;
-                objRoundPowerup2 = Instantiate(objPowerUps[2], new Vector3(0.45f, objPowerUps[2].transform.localPosition.y, -0.5f), Quaternion.identity) as GameObject;
+                Instantiate(objPowerUps[0], new Vector3(-0.45f, objPowerUps[0].transform.localPosition.y, -0.5f), Quaternion.identity);
+                Instantiate(objPowerUps[2], new Vector3(0.45f, objPowerUps[2].transform.localPosition.y, -0.5f), Quaternion.identity);
                 break;
             case 3:
-                objRoundPowerup1 = Instantiate(objPowerUps[0], new Vector3(-0.45f, objPowerUps[0].transform.localPosition.y, -0.5f), Quaternion.identity) as GameObject;
-                objRoundPowerup2 = Instantiate(objPowerUps[3], new Vector3(0.45f, objPowerUps[3].transform.localPosition.y, -0.5f), Quaternion.identity) as GameObject;
+                Instantiate(objPowerUps[0], new Vector3(-0.45f, objPowerUps[0].transform.localPosition.y, -0.5f), Quaternion.identity);
+                Instantiate(objPowerUps[3], new Vector3(0.45f, objPowerUps[3].transform.localPosition.y, -0.5f), Quaternion.identity);
                 break;
             case 4:
-                objRoundPowerup1 = Instantiate(objPowerUps[1], new Vector3(-0.45f, objPowerUps[1].transform.localPosition.y, -0.5f), Quaternion.identity) as GameObject;
-                objRoundPowerup2 = Instantiate(objPowerUps[3], new Vector3(0.45f, objPowerUps[3].transform.localPosition.y, -0.5f), Quaternion.identity) as GameObject;
+                Instantiate(objPowerUps[1], new Vector3(-0.45f, objPowerUps[1].transform.localPosition.y, -0.5f), Quaternion.identity);
+                Instantiate(objPowerUps[3], new Vector3(0.45f, objPowerUps[3].transform.localPosition.y, -0.5f), Quaternion.identity);
                 break;
             case 5:
-                objRoundPowerup1 = Instantiate(objPowerUps[2], new Vector3(-0.45f, objPowerUps[2].transform.localPosition.y, -0.5f), Quaternion.identity) as GameObject;
-                objRoundPowerup2 = Instantiate(objPowerUps[3], new Vector3(0.45f, objPowerUps[3].transform.localPosition.y, -0.5f), Quaternion.identity) as GameObject;
+                Instantiate(objPowerUps[2], new Vector3(-0.45f, objPowerUps[2].transform.localPosition.y, -0.5f), Quaternion.identity);
+                Instantiate(objPowerUps[3], new Vector3(0.45f, objPowerUps[3].transform.localPosition.y, -0.5f), Quaternion.identity);
                 break;
             case 6:
-                objRoundPowerup1 = Instantiate(objPowerUps[0], new Vector3(-0.45f, objPowerUps[0].transform.localPosition.y, -0.5f), Quaternion.identity) as GameObject;
-                objRoundPowerup2 = Instantiate(objPowerUps[3], new Vector3(0.45f, objPowerUps[3].transform.localPosition.y, -0.5f), Quaternion.identity) as GameObject;
+                Instantiate(objPowerUps[0], new Vector3(-0.45f, objPowerUps[0].transform.localPosition.y, -0.5f), Quaternion.identity);
+                Instantiate(objPowerUps[3], new Vector3(0.45f, objPowerUps[3].transform.localPosition.y, -0.5f), Quaternion.identity);
                 break;
             case 7:
-                objRoundPowerup1 = Instantiate(objPowerUps[0], new Vector3(-0.45f, objPowerUps[0].transform.localPosition.y, -0.5f), Quaternion.identity) as GameObject;
-                objRoundPowerup2 = Instantiate(objPowerUps[3], new Vector3(0.45f, objPowerUps[3].transform.localPosition.y, -0.5f), Quaternion.identity) as GameObject;
+                Instantiate(objPowerUps[0], new Vector3(-0.45f, objPowerUps[0].transform.localPosition.y, -0.5f), Quaternion.identity);
+                Instantiate(objPowerUps[3], new Vector3(0.45f, objPowerUps[3].transform.localPosition.y, -0.5f), Quaternion.identity);
                 break;
         }
             
