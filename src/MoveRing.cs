@@ -41,8 +41,8 @@ public class MoveRing : MonoBehaviour
         }
     }
     /// <summary>
-    /// Despite its name this moves toward +x and turns around at 0.35; the overshoot of at most one
-    /// step is left in place.
+    /// Moves toward +x, the player's left (a swipe to the right throws toward -x), and turns around
+    /// at 0.35; the overshoot of at most one step is left in place.
     /// </summary>
     void MoveLeft()
     {

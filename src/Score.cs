@@ -8,9 +8,8 @@ public class Score : MonoBehaviour {
 
     void Start()
     {
-        Animation tempAnim = objRing.GetComponent<Animation>();
         // Speeds the ring animation to one and a half times normal for every pass.
-        tempAnim["Take 001"].speed = 1.5f;
+        objRing.GetComponent<Animation>()["Take 001"].speed = 1.5f;
     }
 
     void OnTriggerEnter(Collider other)
