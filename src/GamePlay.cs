@@ -363,8 +363,8 @@ public class GamePlay : MonoBehaviour
     }
 
     /// <summary>
-    /// The leaderboard is updated before the clear or retry branch, so every finished round is
-    /// ranked, including the final one that goes straight to the menu.
+    /// The leaderboard and the best score are updated before the clear or retry branch, so every
+    /// finished round counts, including the final one that goes straight to the menu.
     /// </summary>
     void GameOver()
     {
@@ -372,12 +372,12 @@ public class GamePlay : MonoBehaviour
         admobdemo.Instance.ShowFullScreen();
         Audio_Controller.Instance.PlayOneShotStop();
         ScoreHandler();
+        if (score > PlayerPrefs.GetInt("BestScore"))
+        {
+            PlayerPrefs.SetInt("BestScore", score);
+        }
         if (score >= targetScore)
         {
-            if (score > PlayerPrefs.GetInt("BestScore"))
-            {
-                PlayerPrefs.SetInt("BestScore", score);
-            }
             // Clearing round 7 ends the run and returns to the menu without the clear panel.
             if (PlayerPrefs.GetInt("RoundNo") == 7)
             {
@@ -395,10 +395,6 @@ public class GamePlay : MonoBehaviour
         {
             cnvsRetryGO.SetActive(true);
             cnvsClearGO.SetActive(false);
-            if (score > PlayerPrefs.GetInt("BestScore"))
-            {
-                PlayerPrefs.SetInt("BestScore", score);
-            }
             
             GameObject.Find("txtRoundGO").GetComponent<Text>().text = "" + PlayerPrefs.GetInt("RoundNo");
             GameObject.Find("txtScoreGO").GetComponent<Text>().text = "" + score;
